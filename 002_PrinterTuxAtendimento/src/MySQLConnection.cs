@@ -68,11 +68,12 @@ namespace PrinterTuxAtendimento {
         /// On error the returned table is empty, not null, so callers cannot tell a failure from an
         /// empty result.
         /// </summary>
-        public DataTable GetDataTable(string query) {
+        public DataTable GetDataTable(string query, params MySqlParameter[] parametros) {
             OpenConnection();
             DataTable resTable = new DataTable();
             try {
                 MySqlDataAdapter ms = new MySqlDataAdapter(query, con);
+                ms.SelectCommand.Parameters.AddRange(parametros);
                 ms.Fill(resTable);
 
             }
@@ -90,12 +91,13 @@ namespace PrinterTuxAtendimento {
         /// <summary>
         /// Returns true only when the command ran without throwing, even if it changed no rows.
         /// </summary>
-        public bool ExecuteSQL(string query) {
+        public bool ExecuteSQL(string query, params MySqlParameter[] parametros) {
             bool ret = false;
             OpenConnection();
             try {
                 MySqlCommand command = con.CreateCommand();
                 command.CommandText = query;
+                command.Parameters.AddRange(parametros);
                 MySqlDataReader Reader = command.ExecuteReader();
 
                 ret = true;
