@@ -333,7 +333,7 @@ namespace PrinterTuxAtendimento {
 
         private void btnImp_Click(object sender, EventArgs e) {
             // The countdown is reset before the modal form opens. While the dialog is shown, ticks
-            // keep counting, and only this menu's clicks reset the counter.
+            // keep counting, and the dialog's buttons reset the counter through ZeraContador.
             ZeraContador();
             PTImpressoes   frmImpressoes = new PTImpressoes();
             frmImpressoes.ShowDialog();
