@@ -327,6 +327,10 @@ namespace PrinterTuxAtendimento {
             PTUserManager.NullUser();
             PTUserManager.NullUserPT();
 
+            // As in relogio_Tick: otherwise the disposed menu's timer keeps counting on the shared
+            // counter and logs out the next user.
+            relogio.Tick -= relogio_Tick;
+
             Dispose();
             Close();
         }       
