@@ -10,8 +10,7 @@ namespace PrinterTuxAtendimento {
             InitializeComponent();
         }
 
-        public PTMessages(string mensagem) {
-            InitializeComponent();
+        public PTMessages(string mensagem) : this() {
             lblMensagem.Text = mensagem;
         }
 
