@@ -25,11 +25,11 @@ test)
     export MONO_REGISTRY_PATH=$(mktemp -d)
     timeout 1200 xvfb-run -a mono "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/bin/Debug/net48/Tests.dll -parallel none ;;
 unregister)
-    dotnet build 001_UnregisterApplication
-    mono 001_UnregisterApplication/bin/Debug/net48/UnregisterApplication.exe ;;
+    dotnet build UnregisterApplication
+    mono UnregisterApplication/bin/Debug/net48/UnregisterApplication.exe ;;
 app)
-    dotnet build 002_PrinterTuxAtendimento
-    mono 002_PrinterTuxAtendimento/bin/Debug/net48/PrinterTuxAtendimento.exe ;;
+    dotnet build PrinterTuxAtendimento
+    mono PrinterTuxAtendimento/bin/Debug/net48/PrinterTuxAtendimento.exe ;;
 *)
     echo "uso: $0 test | unregister | app" >&2; exit 2 ;;
 esac
