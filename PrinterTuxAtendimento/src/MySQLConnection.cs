@@ -98,7 +98,7 @@ namespace PrinterTuxAtendimento {
                 MySqlCommand command = con.CreateCommand();
                 command.CommandText = query;
                 command.Parameters.AddRange(parametros);
-                MySqlDataReader Reader = command.ExecuteReader();
+                command.ExecuteReader();
 
                 ret = true;
             }
